@@ -27,6 +27,27 @@ namespace ALTAVEX.UI
     }
 
     /// <summary>
+    /// 自定义元件，绑定时导出自身
+    /// </summary>
+    public interface ICustomComponent
+    {
+    }
+
+    /// <summary>
+    /// 需要初始化的自定义元件
+    /// </summary>
+    public interface ICustomInitableComponent
+    {
+    }
+
+    /// <summary>
+    /// 需要销毁处理的自定义元件
+    /// </summary>
+    public interface ICustomDisposableComponent
+    {
+    }
+
+    /// <summary>
     /// 带有导出元件，并使用tag(UIViewTags.TAG_UIVIEW_EXPORT)标记
     /// </summary>
     public interface ICustomExportComponent : ICustomComponent
