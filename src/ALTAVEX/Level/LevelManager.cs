@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections.Generic;
 using ALTAVEX.Event;
 using ALTAVEX.RandomTool;
+using ALTAVEX.UI;
 
 namespace ALTAVEX.Level
 {
@@ -163,7 +164,7 @@ namespace ALTAVEX.Level
 
         void Start()
         {
-
+            UIManager.Instance.OpenView(ViewID.UIHomeMenu);
         }
 
         /// <summary>
