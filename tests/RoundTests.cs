@@ -64,6 +64,30 @@ namespace Tests
         }
 
         [Fact]
+        public void EachTileShowsTheIconOfItsSheetAndAVariationThePixelIcon()
+        {
+            // Variations are drawn at random, so rounds are dealt until one shows a pixel icon
+            // whose index differs from the normal icon's.
+            for (int seed = 0; seed < 200; seed++)
+            {
+                Random.InitState(seed);
+                Game.StartRound(9, "A", "B");
+                int[] tiles = Enumerable.Range(0, 9).ToArray();
+                foreach (int tile in tiles)
+                {
+                    CharacterConfig config = Game.Level.GetOptionItemByIndex(tile).characterConfig;
+                    int iconIndex = Game.Level.GetOptionItemByIndex(tile).isVariation ? config.PixelIconIndex : config.IconIndex;
+                    Assert.Equal(Game.Sheet(tile) + iconIndex + "(Clone)", Game.Tile(tile).GetComponentInChildren<Image>().sprite.name);
+                }
+                if (tiles.Any(tile => Game.Level.GetOptionItemByIndex(tile).isVariation && Game.Level.GetOptionItemByIndex(tile).characterConfig.PixelIconIndex != Game.Level.GetOptionItemByIndex(tile).characterConfig.IconIndex))
+                {
+                    return;
+                }
+            }
+            Assert.Fail("No round dealt such a variation.");
+        }
+
+        [Fact]
         public void PoisonPhaseTakesEachPlayerInTurnThenStartsThePicks()
         {
             Game.StartRound(9, "A", "B");
@@ -159,7 +183,7 @@ namespace Tests
             Game.ClickTile(0);
 
             Assert.True(Game.Level.IsStopped);
-            Assert.StartsWith("游戏结束，没有吃到毒的是 : B,C", Game.Text("Text_PhaseInfo"));
+            Assert.Equal("游戏结束，没有吃到毒的是 : B,C 鼓掌撒花!", Game.Text("Text_PhaseInfo"));
             Assert.Null(GameObject.Find("Grid"));
 
             Game.Click("Image_Bg");

@@ -95,7 +95,7 @@ namespace ALTAVEX.UI {
             // the normal sheet is kept.
             if (!string.IsNullOrEmpty(config.PixelIconSheetPath) && optionItem.isVariation) {
                 sheetPath = config.PixelIconSheetPath;
-                iconIndex = config.IconIndex;
+                iconIndex = config.PixelIconIndex;
             }
             // The sprite name repeats the sheet name and appends the index. Sheet "A" with index 3
             // gives "Texture/Character/A/A3".
@@ -196,8 +196,10 @@ namespace ALTAVEX.UI {
                 string playerAliveNames = "";
                 for (int i = 0; i < LevelManager.Instance.CurLevelFunc.AlivePlayerInfos.Count; i++) {
                     playerAliveNames += LevelManager.Instance.CurLevelFunc.AlivePlayerInfos[i].name;
-                    // Every name is followed by a comma, including the last one.
-                    playerAliveNames += ",";
+                    // Names are separated by commas, with none after the last one.
+                    if (i < LevelManager.Instance.CurLevelFunc.AlivePlayerInfos.Count - 1) {
+                        playerAliveNames += ",";
+                    }
                 }
 
                 m_textPhaseInfo.text = "游戏结束，没有吃到毒的是 : " + playerAliveNames + " 鼓掌撒花!";
