@@ -1,6 +1,7 @@
 using System.Linq;
 using ALTAVEX.UI;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
 
@@ -20,7 +21,7 @@ namespace Tests
         }
 
         [Fact]
-        public void ViewsOpenUnderTheirLayerReplaceThemselvesAndClose()
+        public void ViewsOpenUnderTheirLayerReplaceThemselvesAndCloseOnTheirPanelsClick()
         {
             Game.StartRound(9, "A", "B");
             UIManager.Instance.OpenView(ViewID.UIOptions);
@@ -31,7 +32,8 @@ namespace Tests
             Assert.Equal("UIOptions(Clone)", defaultLayer.GetChild(0).name);
             Assert.Equal("UISelectResult(Clone)", GameObject.Find("UIPopup").transform.GetChild(0).name);
 
-            UIManager.Instance.CloseView(ViewID.UISelectResult);
+            // The background's click reaches the panel, which closes its view.
+            Game.Click("Image_Bg");
             Assert.False(UIManager.Instance.IsViewOpened(ViewID.UISelectResult));
             Assert.Null(GameObject.Find("UISelectResult(Clone)"));
             Assert.True(UIManager.Instance.IsViewOpened(ViewID.UIOptions));
@@ -48,6 +50,22 @@ namespace Tests
             Assert.Equal(new[] { "Text_PhaseInfo:Text", "Grid:UIComponentCollection", "ItemTemplate:UIComponentCollection", "Button_Back:Button" }, view.Select(comp => comp.name + ":" + comp.GetType().Name));
             Assert.Equal(new[] { "Root:RectTransform", "Button:Button" }, tile.Select(comp => comp.name + ":" + comp.GetType().Name));
             Assert.Same(Game.Tile(0).GetChild(0), tile.Get<RectTransform>("Root"));
+        }
+
+        [Fact]
+        public void AnEventTriggerIsSetUpOnceAndCanBeRemoved()
+        {
+            Game.StartRound(9, "A", "B");
+            UIScriptableView view = GameObject.Find("UIOptions(Clone)").GetComponent<UIScriptableView>();
+            Button button = Game.Tile(0).GetComponent<UIComponentCollection>().Get<Button>("Button");
+
+            view.SetupEventTrigger(button, (int)EventTriggerType.PointerClick, true);
+            Game.ClickTile(0);
+            Assert.Equal("轮到B下毒", Game.Text("Text_PhaseInfo"));
+
+            view.SetupEventTrigger(button, (int)EventTriggerType.PointerClick, false);
+            Game.ClickTile(0);
+            Assert.Equal("轮到B下毒", Game.Text("Text_PhaseInfo"));
         }
 
         [Fact]
