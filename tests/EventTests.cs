@@ -76,6 +76,26 @@ namespace Tests
         }
 
         [Fact]
+        public void ACallbackThatThrowsLeavesTheChannelWorking()
+        {
+            UIEventSystem.Dispose();
+            List<string> heard = new List<string>();
+            System.Action<int, IEventParam> failing = null;
+            failing = (eventID, param) =>
+            {
+                UIEventSystem.Instance.Unregist(UIEventID.TEST, failing);
+                throw new System.InvalidOperationException("failed");
+            };
+            UIEventSystem.Instance.Regist(UIEventID.TEST, failing);
+
+            Assert.Throws<System.InvalidOperationException>(() => UIEventSystem.Instance.Dispatch(UIEventID.TEST));
+            UIEventSystem.Instance.Regist(UIEventID.TEST, (eventID, param) => heard.Add("after"));
+            UIEventSystem.Instance.Dispatch(UIEventID.TEST);
+
+            Assert.Equal(new[] { "after" }, heard);
+        }
+
+        [Fact]
         public void APanelsEventsAreUndoneWhenItCloses()
         {
             Game.Launch();

@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
+using System.Runtime.ExceptionServices;
 
 namespace ALTAVEX.Event
 {
@@ -155,6 +156,15 @@ namespace ALTAVEX.Event
         /// <param name="owner">对象本体</param>
         public void Unregist(int eventID, System.Action<int, IEventParam> callback, IEventListener owner = null)
         {
+            // A registration still queued by the current dispatch is dropped instead, so it is not
+            // added once the dispatch ends.
+            int waitingIndex = m_waitingRegistObservers.FindIndex(observer => observer.callback == callback && observer.owner == owner && observer.eventID == eventID);
+            if (m_isDispatching && waitingIndex >= 0)
+            {
+                m_waitingRegistObservers.RemoveAt(waitingIndex);
+                return;
+            }
+
             if (m_eventObserversDic.ContainsKey(eventID))
             {
                 LinkedList<EventObserver> eventObservers = m_eventObserversDic[eventID];
@@ -200,9 +210,19 @@ namespace ALTAVEX.Event
                 // outermost call clears the dispatching flag and applies the queued changes.
                 ++m_dispatchingLayer;
 
-                foreach (var observer in eventObservers)
+                // A callback that throws still lets this layer end below, so the channel does not
+                // stay dispatching; the exception is thrown again once the queued changes are applied.
+                ExceptionDispatchInfo callbackError = null;
+                try
                 {
-                    observer.callback(eventID, eventParam);
+                    foreach (var observer in eventObservers)
+                    {
+                        observer.callback(eventID, eventParam);
+                    }
+                }
+                catch (System.Exception exception)
+                {
+                    callbackError = ExceptionDispatchInfo.Capture(exception);
                 }
 
                 // If the count changed, the method resets the layer and returns early, so the
@@ -243,6 +263,8 @@ namespace ALTAVEX.Event
 
                     m_waitingRegistObservers.Clear();
                 }
+
+                callbackError?.Throw();
             }
         }
     }
