@@ -78,6 +78,8 @@ public class Controller_Sound : Controller_Base<Controller_Sound>
                 // Effect sources live on their own GameObject, so destroying it frees the source.
                 UnityEngine.Object.Destroy(audioSource.gameObject);
             }
+            // Play made this clip copy for the task alone, so it is freed with it.
+            UnityEngine.Object.Destroy(audioClip);
         }
     }
     private bool m_isSoundOpen = true;

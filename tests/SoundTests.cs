@@ -22,12 +22,14 @@ namespace Tests
             Game.Launch();
             Sound.PlaySound("Audio/bomb", 1);
             GameObject effect = Camera.main.transform.GetChild(0).gameObject;
+            AudioClip clip = effect.GetComponent<AudioSource>().clip;
             Assert.Equal(new[] { "bomb(Clone)" }, Game.Effects());
 
             ScenePlayer.Step(0.9f);
             Assert.True(effect);
             ScenePlayer.Step(0.2f);
             Assert.False(effect);
+            Assert.False(clip);
             Assert.Empty(Game.Effects());
         }
 
@@ -38,9 +40,11 @@ namespace Tests
             int fighting = Sound.PlayBgm("Audio/bgm_phase_fighting");
             Assert.Equal(fighting, Sound.PlayBgm("Audio/bgm_phase_fighting"));
             Assert.Equal("bgm_phase_fighting(Clone)", Game.Music);
+            AudioClip fightingClip = Camera.main.GetComponent<AudioSource>().clip;
 
             int slime = Sound.PlayBgm("Audio/bgm_slime");
             Assert.NotEqual(fighting, slime);
+            Assert.False(fightingClip);
             Assert.Equal("bgm_slime(Clone)", Game.Music);
             Sound.StopBgm(fighting);
             Assert.Equal("bgm_slime(Clone)", Game.Music);
