@@ -179,7 +179,7 @@ namespace ALTAVEX.UI {
 
         private void BindCompontent(UIComponentCollection collection, Transform node) {
             // The ignore tag drops only this node's entry. Its children are still walked below.
-            if (node.CompareTag("UIViewIgnore")) {
+            if (node.CompareTag(UIViewTags.TAG_UIVIEW_IGNORE)) {
                 collection.Components.RemoveAll(item => item.transform == node);
             } else {
                 // A custom component exports itself, or whatever ICustomExportComponent returns.
@@ -214,7 +214,7 @@ namespace ALTAVEX.UI {
                     success = success || TryGetCompontent<Canvas>(node, out comp);
                     if (success) {
                         AddCompontent(comp, collection);
-                    } else if (node.CompareTag("UIViewExport")) {
+                    } else if (node.CompareTag(UIViewTags.TAG_UIVIEW_EXPORT)) {
                         success = TryGetCompontent<Text>(node, out comp);
                         success = success || TryGetCompontent<Image>(node, out comp);
                         success = success || TryGetCompontent<RawImage>(node, out comp);

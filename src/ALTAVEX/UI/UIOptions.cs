@@ -162,7 +162,7 @@ namespace ALTAVEX.UI {
         public override void OnButtonClicked(Component comp) {
             base.OnButtonClicked(comp);
             if (m_buttonBack == comp) {
-                UIManager.Instance.OpenView("Panel/UIHomeMenu");
+                UIManager.Instance.OpenView(ViewID.UIHomeMenu);
                 CloseView();
             }
         }
