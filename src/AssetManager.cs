@@ -43,9 +43,8 @@ public class AssetManager
     private T GetAsset<T>(string assetPath) where T : UObject
     {
         // 这里工具使用的都是 Resources 文件夹,所有使用 Resources 加载
-        T obj = Resources.Load<T>(assetPath);
         // Resources.Load returns null when nothing of type T exists at the path.
-        return obj;
+        return Resources.Load<T>(assetPath);
     }
 
     /// <summary>

@@ -83,9 +83,8 @@ public class UIManager
     public UIManager()
     {
         // GameObject.Find only sees active objects. Without an active RootCanvas carrying
-        // UIScriptableCanvas, the next line throws NullReferenceException.
-        GameObject temp = GameObject.Find("RootCanvas");
-        _rootCanvas = temp.GetComponent<UIScriptableCanvas>();
+        // UIScriptableCanvas, these lines throw NullReferenceException.
+        _rootCanvas = GameObject.Find("RootCanvas").GetComponent<UIScriptableCanvas>();
         // This takes the first camera found under the root canvas.
         m_camera = _rootCanvas.GetComponentInChildren<Camera>();
     }

@@ -97,10 +97,7 @@ namespace ALTAVEX.Level
         public int GetUserOptionCount()
         {
             // If nothing has been saved yet, nine cards are used.
-            int offsetValue = 9;
-            offsetValue = PlayerPrefs.GetInt("USER_OPTION_COUNT", offsetValue);
-
-            return offsetValue;
+            return PlayerPrefs.GetInt("USER_OPTION_COUNT", 9);
         }
 
         /// <summary>
@@ -120,9 +117,7 @@ namespace ALTAVEX.Level
         public int GetUserPlayerCount()
         {
             // If nothing has been saved yet, two players are used.
-            int offsetValue = 2;
-            offsetValue = PlayerPrefs.GetInt("USER_PLYAER_COUNT", offsetValue);
-            return offsetValue;
+            return PlayerPrefs.GetInt("USER_PLYAER_COUNT", 2);
         }
 
         /// <summary>

@@ -28,12 +28,11 @@ namespace ALTAVEX.UI {
 
         public List<Component> Components = new List<Component>();
         public IEnumerator<UnityEngine.Component> GetEnumerator() {
-            // Boxes the list's struct enumerator. The cast holds because
-            // List<Component>.Enumerator implements IEnumerator<Component>.
-            return (IEnumerator<UnityEngine.Component>)this.Components.GetEnumerator();
+            // Boxes the list's struct enumerator, which implements IEnumerator<Component>.
+            return this.Components.GetEnumerator();
         }
         System.Collections.IEnumerator System.Collections.IEnumerable.GetEnumerator() {
-            return ((IEnumerable)this.Components).GetEnumerator();
+            return this.Components.GetEnumerator();
         }
 
         /// <summary>
