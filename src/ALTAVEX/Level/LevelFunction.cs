@@ -207,7 +207,7 @@ namespace ALTAVEX.Level
         /// <returns>true为是 否则否</returns>
         public bool CheckPoison(int optionItemIndex)
         {
-            List<PlayerInfo> deadPlayerInfos = null;
+            List<PlayerInfo> killerPlayerInfos = null;
 
             // All players are checked, including ones already out, so a card poisoned by an
             // eliminated player still kills.
@@ -216,25 +216,25 @@ namespace ALTAVEX.Level
 
                 if (item.poisonItemIndex == optionItemIndex)
                 {
-                    if (deadPlayerInfos == null)
+                    if (killerPlayerInfos == null)
                     {
-                        deadPlayerInfos = new List<PlayerInfo>();
+                        killerPlayerInfos = new List<PlayerInfo>();
                     }
-                    deadPlayerInfos.Add(item);
+                    killerPlayerInfos.Add(item);
                 }
             }
 
-            if (deadPlayerInfos != null)
+            if (killerPlayerInfos != null)
             {
                 PlayerInfo preSelectPlayerInfo = m_curSelectPlayerInfo;
 
                 // The index is read before the removal below, so that the next player is computed
                 // from the old order.
                 int curSelectPlayerInfoIndex = m_alivePlayerInfos.IndexOf(preSelectPlayerInfo);
-                KillRecord killRecord = new KillRecord(deadPlayerInfos, preSelectPlayerInfo);
-                // Every player in the dead list shares this index, so removing the first one's
+                KillRecord killRecord = new KillRecord(killerPlayerInfos, preSelectPlayerInfo);
+                // Every player in the killer list shares this index, so removing the first one's
                 // index clears that card from the poison list.
-                poisonItemIndexList.Remove(deadPlayerInfos[0].poisonItemIndex);
+                poisonItemIndexList.Remove(killerPlayerInfos[0].poisonItemIndex);
 
                 m_killRecords.Add(killRecord);
 

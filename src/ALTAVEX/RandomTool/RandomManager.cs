@@ -70,13 +70,13 @@ namespace ALTAVEX.RandomTool
         /// </summary>
         public int GetRandomIndexByValueWeightArray(IEnumerable<float> valueWeightArray)
         {
-            List<float> temp = new List<float>();
+            List<float> weights = new List<float>();
             int count = 0;
             foreach (var value in valueWeightArray)
             {
                 if (count == 1)
                 {
-                    temp.Add(value);
+                    weights.Add(value);
                     count = 0;
                 }
                 else
@@ -84,18 +84,18 @@ namespace ALTAVEX.RandomTool
                     count++;
                 }
             }
-            return GetRandomIndexByWeightArray(temp) * 2;
+            return GetRandomIndexByWeightArray(weights) * 2;
         }
 
         public int GetRandomIndexByValueWeightArray(IEnumerable<int> valueWeightArray)
         {
-            List<float> temp = new List<float>();
+            List<float> weights = new List<float>();
             int count = 0;
             foreach (var value in valueWeightArray)
             {
                 if (count == 1)
                 {
-                    temp.Add(value);
+                    weights.Add(value);
                     count = 0;
                 }
                 else
@@ -103,7 +103,7 @@ namespace ALTAVEX.RandomTool
                     count++;
                 }
             }
-            return GetRandomIndexByWeightArray(temp) * 2;
+            return GetRandomIndexByWeightArray(weights) * 2;
         }
 
         /// <summary>

@@ -92,17 +92,17 @@ namespace ALTAVEX.UI {
                 m_rootSuceed.gameObject.SetActive(false);
                 m_rootFailed.gameObject.SetActive(true);
 
-                bool diedByOptions = false;
+                bool poisonedBySelf = false;
                 string textDeadDesc = killRecord.deadPlayerInfo.name + "中毒了\n是";
                 for (int i = 0; i < killRecord.killerPlayerInfos.Count; i++) {
                     // If the victim is among the killers, the self-poisoning text is used no
                     // matter who else poisoned the tile.
                     if (killRecord.killerPlayerInfos[i].playerID == killRecord.deadPlayerInfo.playerID) {
-                        diedByOptions = true;
+                        poisonedBySelf = true;
                         break;
                     }
                 }
-                if (diedByOptions) {
+                if (poisonedBySelf) {
                     textDeadDesc += "ta自己下的毒\n";
                     textDeadDesc += "为啥吃自己下的毒，是有心事吗？\n赶紧去医院吧！\n";
                 } else {
@@ -114,7 +114,7 @@ namespace ALTAVEX.UI {
                             textDeadDesc += killRecord.killerPlayerInfos[i].name;
                         }
                         if (killRecord.killerPlayerInfos[i].playerID == killRecord.deadPlayerInfo.playerID) {
-                            diedByOptions = true;
+                            poisonedBySelf = true;
                         }
                     }
 
