@@ -158,8 +158,8 @@ namespace ALTAVEX.Event
         {
             // A registration still queued by the current dispatch is dropped instead, so it is not
             // added once the dispatch ends.
-            int waitingIndex = m_waitingRegistObservers.FindIndex(observer => observer.callback == callback && observer.owner == owner && observer.eventID == eventID);
-            if (m_isDispatching && waitingIndex >= 0)
+            int waitingIndex = m_isDispatching ? m_waitingRegistObservers.FindIndex(observer => observer.callback == callback && observer.owner == owner && observer.eventID == eventID) : -1;
+            if (waitingIndex >= 0)
             {
                 m_waitingRegistObservers.RemoveAt(waitingIndex);
                 return;
